@@ -1,0 +1,10 @@
+public enum PlayerSpeed {
+	/// <summary>
+	/// Invalid is 0, so an unassigned PlayerSpeed reads as Invalid.
+	/// </summary>
+	Invalid,
+	Faster,
+	Fast,
+	Norm,
+	Slow
+}

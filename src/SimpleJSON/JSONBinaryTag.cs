@@ -1,0 +1,18 @@
+using System;
+
+namespace SimpleJSON
+{
+    /// <summary>
+    /// Values are explicit and start at 1, so 0 matches no tag.
+    /// </summary>
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}
