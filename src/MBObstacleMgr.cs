@@ -97,8 +97,8 @@ public class MBObstacleMgr : BaseMonoBehaviour
 						for( int j = 0; j < 5; j++ )
 						{
 							int tmpZ           = UTL.rand( startZ, endZ );
-							// TryGetValue resets the out value to the default on a miss, so a free
-							// z is read as the default state rather than as normal.
+							// TryGetValue resets the out value to the default on a miss, and the
+							// default state is normal, so a free z reads as normal.
 							Chunk.UnitStateType tmpVal = Chunk.UnitStateType.normal;
 							obstacleLocation.TryGetValue( tmpZ, out tmpVal );
 							
