@@ -15,7 +15,6 @@ namespace UnityEngine {
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 
