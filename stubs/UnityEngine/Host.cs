@@ -46,9 +46,7 @@ namespace UnityEngine {
 		}
 
 		public static void click(GameObject target) {
-			foreach(MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().ToArray()) {
-				send(behaviour, "OnMouseDown", null);
-			}
+			sendTo(target, "OnMouseDown", null);
 		}
 
 		public static void applicationPause(bool paused) {
@@ -80,11 +78,7 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static Collider[] colliders() {
-			return live<Collider>();
-		}
-
-		static T[] live<T>() where T : Component {
+		internal static T[] live<T>() where T : Component {
 			Component.all.RemoveAll(component => component.destroyed);
 			return Component.all.OfType<T>().Where(isLive).ToArray();
 		}
@@ -129,7 +123,7 @@ namespace UnityEngine {
 
 		/// <summary>OnTriggerEnter on both objects in the frame two boxes begin to overlap.</summary>
 		static void trigger() {
-			Collider[] all = colliders();
+			Collider[] all = live<Collider>();
 			HashSet<long> now = new HashSet<long>();
 			List<Collider[]> entered = new List<Collider[]>();
 			for(int i = 0; i < all.Length; i++) {
@@ -145,14 +139,15 @@ namespace UnityEngine {
 			}
 			overlaps = now;
 			foreach(Collider[] pair in entered) {
-				sendTrigger(pair[0].gameObject, pair[1]);
-				sendTrigger(pair[1].gameObject, pair[0]);
+				sendTo(pair[0].gameObject, "OnTriggerEnter", pair[1]);
+				sendTo(pair[1].gameObject, "OnTriggerEnter", pair[0]);
 			}
 		}
 
-		static void sendTrigger(GameObject target, Collider other) {
+		/// <summary>The message to each script of the object, while the object is live.</summary>
+		static void sendTo(GameObject target, string name, object parameter) {
 			foreach(MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().ToArray()) {
-				if(isLive(behaviour)) { send(behaviour, "OnTriggerEnter", other); }
+				if(isLive(behaviour)) { send(behaviour, name, parameter); }
 			}
 		}
 

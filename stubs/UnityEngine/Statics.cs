@@ -84,7 +84,7 @@ namespace UnityEngine {
 		/// <summary>The nearest collider box of the scene that the ray enters within distance.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
-			foreach(Collider collider in Host.colliders()) {
+			foreach(Collider collider in Host.live<Collider>()) {
 				Vector3 low = collider.transform.position - collider.size * .5f, high = low + collider.size;
 				float near = 0, far = distance;
 				if(slab(ray.origin.x, ray.direction.x, low.x, high.x, ref near, ref far)
