@@ -65,8 +65,8 @@ public static class GameScene {
 			chunks[id].chunkDef = text("chunk" + id + ".txt");
 			for (int z = 2; z < Chunk.CHUNK_DEPTH; z += 2) {
 				bool star = id == STAR_CHUNK && z == 8;
-				GameObject pickUp = tagged(star ? "star" : "coin", star ? MBCollisionHandler.TAG_powerUpStar : MBCollisionHandler.TAG_powerUpCoin);
-				pickUp.transform.parent = chunk.transform;
+				GameObject pickUp = child(star ? "star" : "coin", chunk);
+				tagged(pickUp, star ? MBCollisionHandler.TAG_powerUpStar : MBCollisionHandler.TAG_powerUpCoin);
 				pickUp.transform.localPosition = new Vector3(0, 0, z);
 				if (!star) {
 					add<MBCoinCtrl>(pickUp);
@@ -122,16 +122,16 @@ public static class GameScene {
 		return light;
 	}
 
-	static GameObject tagged(string name, string collideType) {
-		GameObject go = new GameObject(name);
+	static void tagged(GameObject go, string collideType) {
 		add<Collider>(go);
 		add<Tags>(go).collideType = collideType;
-		return go;
 	}
 
+	/// <summary>Kept out of the scene before any component is added, so that none awakes.</summary>
 	static GameObject prefab(string name, string collideType) {
-		GameObject go = tagged(name, collideType);
+		GameObject go = new GameObject(name);
 		Host.keepAsPrefab(go);
+		tagged(go, collideType);
 		return go;
 	}
 
