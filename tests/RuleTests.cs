@@ -27,6 +27,14 @@ public class RuleTests {
 		hit(game.getZombiePrefabs()[0]);
 		Assert.Equal(2, player.hitPoints);
 		Assert.Contains("track: PlayerEvent_b001:HitZombie", console.ToString());
+		// A coin that the cart and a zombie reach in the same frame: the cart takes it, and the
+		// zombie gets no message from the coin taken.
+		int errors = console.ToString().Split("Error:").Length;
+		GameObject coin = GameObject.Find("coin");
+		moveTo(coin.transform.position.z);
+		hit(game.getZombiePrefabs()[0]);
+		Assert.True(coin == null);
+		Assert.Equal(errors, console.ToString().Split("Error:").Length);
 	}
 
 	[Fact]

@@ -121,7 +121,10 @@ namespace UnityEngine {
 			timers.Remove(timer);
 		}
 
-		/// <summary>OnTriggerEnter on both objects in the frame two boxes begin to overlap.</summary>
+		/// <summary>
+		/// OnTriggerEnter on both objects in the frame two boxes begin to overlap; nothing for a pair
+		/// once either object is no longer live by its turn.
+		/// </summary>
 		static void trigger() {
 			Collider[] all = live<Collider>();
 			HashSet<long> now = new HashSet<long>();
@@ -139,6 +142,7 @@ namespace UnityEngine {
 			}
 			overlaps = now;
 			foreach(Collider[] pair in entered) {
+				if(!isLive(pair[0]) || !isLive(pair[1])) { continue; }
 				sendTo(pair[0].gameObject, "OnTriggerEnter", pair[1]);
 				sendTo(pair[1].gameObject, "OnTriggerEnter", pair[0]);
 			}
