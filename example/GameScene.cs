@@ -12,13 +12,13 @@ public static class GameScene {
 	const int STAR_CHUNK = 1;
 
 	public static void load(bool debug) {
+		// The device starts held at normal speed; a level load leaves the tilt as it is.
+		Input.acceleration = new Vector3(0, 0, -.4f);
 		Host.registerLevel(LEVEL, () => build(debug));
 		Host.loadLevel(LEVEL);
 	}
 
 	static void build(bool debug) {
-		// The device starts held at normal speed.
-		Input.acceleration = new Vector3(0, 0, -.4f);
 		GameObject root = new GameObject("__ROOT__");
 		root.SetActive(false);
 

@@ -64,17 +64,30 @@ public static class Program {
 		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
-	/// <summary>The time, what the screen shows, the player, the lights, and running or paused.</summary>
-	static void status() {
+	/// <summary>
+	/// The time, what the screen shows, the player with its lean, the nearest obstacle and zombie
+	/// ahead, the lights, and running or paused.
+	/// </summary>
+	public static void status() {
 		MBGameGraph game = MBGameGraph.getInstance();
 		MBPlayerCtrl player = game.getPlayerCtrl();
 		string hud = string.Join(", ", game.getGuiTexts().Where(t => t.enabled && t.color.a > 0).Select(t => t.name + " " + t.text));
 		string modal = string.Join(" ", Host.drawnTextures.Select(t => t.name));
 		GUITexture button = (GUITexture)GameObject.Find("playPause").GetComponent(typeof(GUITexture));
 		Color light = game.getLightManager().lights[0].color;
+		MBObstacleCtrl[] ahead = UnityEngine.Object.FindObjectsOfType(typeof(MBObstacleCtrl)).Cast<MBObstacleCtrl>()
+			.Where(o => o.transform.position.z >= player.getZ()).OrderBy(o => o.transform.position.z).ToArray();
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
-			"t={0:F1}s | {1} | modal: {2} | button: {3} | z={4:F1} y={5:F2} hp={6} | lights {7:F1} {8:F1} {9:F1} | {10}",
+			"t={0:F1}s | {1} | modal: {2} | button: {3} | z={4:F1} y={5:F2} hp={6} lean {11}/{12} | ahead: obstacle {13}, zombie {14} | lights {7:F1} {8:F1} {9:F1} | {10}",
 			Time.time, hud, modal.Length > 0 ? modal : "none", button.texture.name, player.getZ(), player.getY(),
-			player.hitPoints, light.r, light.g, light.b, MBGameGraph.isRunning() ? "running" : "paused"));
+			player.hitPoints, light.r, light.g, light.b, MBGameGraph.isRunning() ? "running" : "paused",
+			(int)Math.Round(player.mLeanLeftAnchor.transform.eulerAngles.z), (int)Math.Round(player.mLeanRightAnchor.transform.eulerAngles.z),
+			place(ahead.FirstOrDefault(o => !(o is MBZombieCtrl))), place(ahead.OfType<MBZombieCtrl>().FirstOrDefault())));
+	}
+
+	/// <summary>The object's x and z, or none.</summary>
+	static string place(MBObstacleCtrl found) {
+		return found == null ? "none" : string.Format(CultureInfo.InvariantCulture, "{0:F1}/{1:F1}",
+			found.transform.position.x, found.transform.position.z);
 	}
 }

@@ -233,6 +233,7 @@ public class GameTests {
 	[Fact]
 	public void tapOnDeathRestarts() {
 		load();
+		tilt(0, -.8f);
 		run(2);
 		MBGameGraph before = game;
 		player.doKillPlayer();
@@ -243,6 +244,27 @@ public class GameTests {
 		Assert.True(MBGameGraph.isRunning());
 		Assert.Equal("3", hud("hitPoints").text);
 		Assert.Equal("0 m", hud("distance").text);
+		// The device is still held fast.
+		Assert.Equal(9, player.velocity.z);
+	}
+
+	[Fact]
+	public void statusShowsTheLeanAndWhatIsAhead() {
+		load();
+		game.chanceOfNoObstacle = 1;
+		tilt(-.5f, -.4f);
+		run(.4f);
+		Program.status();
+		tilt(0, -.4f);
+		run(2.5f);
+		Program.status();
+		string[] lines = console.ToString().Split('\n').Where(l => l.StartsWith("t=")).ToArray();
+		Assert.Contains("hp=3 lean 35/0 | ahead: obstacle 0.0/15.0, zombie ", lines[0]);
+		// The obstacle at 15 is behind the cart now.
+		Assert.Contains("lean 0/0 | ahead: obstacle 0.0/25.0, zombie ", lines[1]);
+		string[] zombies = lines.Select(l => l.Split("zombie ")[1].Split(' ')[0]).ToArray();
+		Assert.NotEqual(zombies[0], zombies[1]);
+		Assert.Equal(zombies[0].Split('/')[1], zombies[1].Split('/')[1]);
 	}
 
 	[Fact]

@@ -1,7 +1,9 @@
 // Stand-in for Unity's engine (UnityEngine): Object and GameObject, the scene's objects with their
-// children and components, Instantiate, Destroy and Unity's null comparison for destroyed objects.
+// children and components, Instantiate, Destroy, FindObjectsOfType and Unity's null comparison for
+// destroyed objects.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 	public class Object {
@@ -31,6 +33,11 @@ namespace UnityEngine {
 			copy.name += "(Clone)";
 			copy.awake();
 			return component != null ? copy.components[source.components.IndexOf(component)] : copy;
+		}
+
+		/// <summary>The scripts and components of that type on active objects.</summary>
+		public static Object[] FindObjectsOfType(Type type) {
+			return Host.live<Component>().Where(type.IsInstanceOfType).ToArray();
 		}
 
 		public static void Destroy(Object obj) {
