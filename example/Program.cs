@@ -85,9 +85,9 @@ public static class Program {
 			place(ahead.FirstOrDefault(o => !(o is MBZombieCtrl))), place(ahead.OfType<MBZombieCtrl>().FirstOrDefault())));
 	}
 
-	/// <summary>The object's x and z, or none.</summary>
+	/// <summary>The object's x and z, or none; an x that rounds to zero shows 0.0, not -0.0.</summary>
 	static string place(MBObstacleCtrl found) {
 		return found == null ? "none" : string.Format(CultureInfo.InvariantCulture, "{0:F1}/{1:F1}",
-			found.transform.position.x, found.transform.position.z);
+			Math.Round(found.transform.position.x, 1) + 0.0, found.transform.position.z);
 	}
 }
