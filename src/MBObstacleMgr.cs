@@ -43,7 +43,7 @@ public class MBObstacleMgr : BaseMonoBehaviour
 			
 			// A chunk gets at most one obstacle, placed 5 units past the chunk's start z and
 			// centred on the track at x 0, y 0.
-			if( chance < game.getChanceOfNoObstacle() )
+			if( chance >= game.getChanceOfNoObstacle() )
 			{
 				int zPos                    = part.getChunkPositionZ( mapPartChunkIdx ) + 5;
 				MBObstacleCtrl obstacle     = attainObstacle( 0, 0, zPos );

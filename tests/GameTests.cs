@@ -79,7 +79,7 @@ public class GameTests {
 	[Fact]
 	public void obstaclesAndZombiesArePlacedPooledAndWalk() {
 		load();
-		game.chanceOfNoObstacle = 1;
+		game.chanceOfNoObstacle = 0;
 		game.invincible = true;
 		run(.2f);
 		// Part 0 is loaded before MBObstacleMgr registers, so the first obstacle is part 1's.
@@ -110,7 +110,7 @@ public class GameTests {
 	[Fact]
 	public void hitsCostHitPointsUntilDeath() {
 		load();
-		game.chanceOfNoObstacle = 0;
+		game.chanceOfNoObstacle = 1;
 		MBObstacleCtrl obstacle = game.getObstaclePrefabs()[0];
 		run(1.1f);
 		hit(obstacle);
@@ -136,7 +136,7 @@ public class GameTests {
 	[Fact]
 	public void coinsCountAndBuyAHitPoint() {
 		load();
-		game.chanceOfNoObstacle = 0;
+		game.chanceOfNoObstacle = 1;
 		player.powerUpCoinsThresh = 5;
 		run(1.3f);
 		Assert.Equal("4", hud("coins").text);
@@ -150,7 +150,7 @@ public class GameTests {
 	[Fact]
 	public void starMakesTheCartInvincible() {
 		load();
-		game.chanceOfNoObstacle = 0;
+		game.chanceOfNoObstacle = 1;
 		tilt(0, -.1f);
 		run(.1f);
 		moveTo(56);
@@ -251,7 +251,7 @@ public class GameTests {
 	[Fact]
 	public void statusShowsTheLeanAndWhatIsAhead() {
 		load();
-		game.chanceOfNoObstacle = 1;
+		game.chanceOfNoObstacle = 0;
 		tilt(-.5f, -.4f);
 		run(.4f);
 		Program.status();

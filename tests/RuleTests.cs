@@ -9,7 +9,7 @@ public class RuleTests {
 	[Fact]
 	public void collisionsNeedTagsAndThePlayer() {
 		load();
-		game.chanceOfNoObstacle = 0;
+		game.chanceOfNoObstacle = 1;
 		run(1.1f);
 		GameObject stray = new GameObject("stray");
 		stray.AddComponent(typeof(Collider));
