@@ -258,6 +258,9 @@ public class MBPlayerCtrl : BaseMonoBehaviour, Broadcast.OnPlayerSpeedChange
 		MBGameGraph.setInvicible( true );
 		// pick up where we left off bc we are resuming
 		Invoke( "disableInvincible", timeLeftOfStar );
+		// The star's start moves on by the pause, so the next pause and the warnings see the same
+		// time left.
+		timeOfLastStar = Time.realtimeSinceStartup - ( invincibleSeconds - timeLeftOfStar );
 		timeLeftOfStar = 0;
 	  }
 	  wasInvincibleAtPause = false;

@@ -167,7 +167,12 @@ public class GameTests {
 		Host.click(GameObject.Find("playPause"));
 		run(20);
 		Host.click(GameObject.Find("playPause"));
-		run(6.5f);
+		// A second pause counts neither pause against the star.
+		run(2);
+		Host.click(GameObject.Find("playPause"));
+		run(20);
+		Host.click(GameObject.Find("playPause"));
+		run(4.5f);
 		Assert.True(MBGameGraph.isInvincible());
 		run(1);
 		Assert.False(MBGameGraph.isInvincible());
