@@ -69,6 +69,7 @@ public class LeanAction : Action {
 
 	protected override void doActionInterrupted() {
 		inProgress = -1f;
+		doLean(0);
 	}
 
 	protected override void doActionComplete() {
