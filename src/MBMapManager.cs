@@ -10,7 +10,7 @@ public class MBMapManager : BaseMonoBehaviour {
 	/// <summary>
 	/// Half a part; with one chunk per part this is half a chunk depth.
 	/// </summary>
-	private static readonly int PRELOAD_BOUNDARY = (int)(MAP_PART_LENGTH/2); 
+	private static readonly int PRELOAD_BOUNDARY = MAP_PART_LENGTH/2; 
 	private static readonly int MAPPARTS_TO_LOAD_AHEAD = 10;
 	private static Chunk.UnitState NORMALSTATE = new Chunk.UnitState();
 									
@@ -214,7 +214,7 @@ public class MBMapManager : BaseMonoBehaviour {
 	private int getPartNumber(int z) {
 		// Integer division truncates toward zero, so negative Z up to one part length also maps to
 		// part 0.
-		int ret = (int) ((z + MAP_PART_ORIGIN_OFFSET)/ MAP_PART_LENGTH);
+		int ret = (z + MAP_PART_ORIGIN_OFFSET)/ MAP_PART_LENGTH;
 		return ret;
 	}
 		
@@ -237,7 +237,7 @@ public class MBMapManager : BaseMonoBehaviour {
 	
 	public int getChunkMapPartIndexfromPlayerZ(int playerZ) {
 		// zero index inside this map part
-		int ret = (int) ((playerZ % MAP_PART_LENGTH) / CHUNK_DEPTH);
+		int ret = (playerZ % MAP_PART_LENGTH) / CHUNK_DEPTH;
 		return ret;
 	}
 	
@@ -281,7 +281,7 @@ public class MBMapManager : BaseMonoBehaviour {
 			for(int i=0; i < length; i++) {
 				MBChunk mbChunk = chunks[i];
 				chunks[i] = null;
-				GameObject.Destroy((mbChunk).gameObject);
+				GameObject.Destroy(mbChunk.gameObject);
 				GameObject.Destroy(mbChunk);
 			}
 		}

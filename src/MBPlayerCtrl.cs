@@ -271,7 +271,7 @@ public class MBPlayerCtrl : BaseMonoBehaviour, Broadcast.OnPlayerSpeedChange
 	  if( invincibleLerp.isInProgress() ) { return; }
 	  // The flashing is started only once; its callback ends the flashing by returning true once
 	  // invincibility is over.
-	  invincibleLerp.lerp( this, 0.0f, 0.1f, (Lerp.LerpDelegate)flashyUpdateIn );
+	  invincibleLerp.lerp( this, 0.0f, 0.1f, flashyUpdateIn );
   }
   
   private bool flashyUpdateIn( int interval, float totalSecondsElapsed, float intervalSecondsElapsed )
