@@ -55,8 +55,7 @@ public class MBCollisionHandler : BaseMonoBehaviour {
 		// frame, before Destroy takes effect.
 		other.gameObject.SetActive(false);
 		UnityEngine.Object.Destroy(other.gameObject);
-		bool ret = getGraph().getPlayerCtrl().onHitPowerUpCoin(target, other);		
-		return ret;
+		return getGraph().getPlayerCtrl().onHitPowerUpCoin(target, other);
 	}
 	private bool onTriggerEnterPowerUpStarHitPlayer (Collider target, Collider other) {
 		other.gameObject.SetActive(false);

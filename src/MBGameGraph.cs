@@ -205,8 +205,7 @@ public class MBGameGraph : BaseMonoBehaviour {
 		float dpi = getDpi();
 		float baseDpi = getBaseDpi();		
 		// E.g. a 320 dpi phone over the 160 mobile base gives a 2x font scale.
-		float ret = dpi/baseDpi;
-		return ret;
+		return dpi/baseDpi;
 	}
 
 	public MBCheckpointMgr getCheckpointMgr() {

@@ -21,10 +21,8 @@ public class MBLightManager : BaseMonoBehaviour {
 	}	
 	
 	public void setColor (Color color){
-		Light light;
 		for (int i=0;i<lights.Length;i++) {
-			light=lights[i];
-			light.color = color;
+			lights[i].color = color;
 		}
 	}
 	

@@ -197,8 +197,7 @@ public class MBMapManager : BaseMonoBehaviour {
 	}
 
 	private bool isPartLoaded (int partNum) {
-		MapPart mapPart = getMapPart(partNum);
-		return !(mapPart == null);
+		return getMapPart(partNum) != null;
 	}
 	
 	private MBMapManager.MapPart getMapPart (int partNum) {
@@ -214,8 +213,7 @@ public class MBMapManager : BaseMonoBehaviour {
 	private int getPartNumber(int z) {
 		// Integer division truncates toward zero, so negative Z up to one part length also maps to
 		// part 0.
-		int ret = (z + MAP_PART_ORIGIN_OFFSET)/ MAP_PART_LENGTH;
-		return ret;
+		return (z + MAP_PART_ORIGIN_OFFSET)/ MAP_PART_LENGTH;
 	}
 		
 	private int getPlayerDistanceFromLoadBoundary () {
@@ -237,8 +235,7 @@ public class MBMapManager : BaseMonoBehaviour {
 	
 	public int getChunkMapPartIndexfromPlayerZ(int playerZ) {
 		// zero index inside this map part
-		int ret = (playerZ % MAP_PART_LENGTH) / CHUNK_DEPTH;
-		return ret;
+		return (playerZ % MAP_PART_LENGTH) / CHUNK_DEPTH;
 	}
 	
 	public Chunk.UnitState getUnitStateAtPlayer (int z) {

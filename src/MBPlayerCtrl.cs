@@ -277,8 +277,7 @@ public class MBPlayerCtrl : BaseMonoBehaviour, Broadcast.OnPlayerSpeedChange
   private bool flashyUpdateIn( int interval, float totalSecondsElapsed, float intervalSecondsElapsed )
   {
 	  bool showWarning = false;
-	  float curTime    = Time.realtimeSinceStartup;
-	  float timeLeft   = invincibleSeconds - ( curTime - timeOfLastStar );
+	  float timeLeft   = invincibleSeconds - ( Time.realtimeSinceStartup - timeOfLastStar );
 	  // Under 5 s left two of every three intervals skip the random colour, and under 2 s every
 	  // interval does, so the flashing thins out as a warning.
 	  if( timeLeft < 5 && interval % 3 != 1     ) { showWarning = true; }

@@ -24,8 +24,7 @@ public class Tracker : BaseMonoBehaviour {
 			// Session time runs from the last resume, or from startup if none happened yet.
 			unPauseTime = Time.realtimeSinceStartup;
 		} else {
-			float realTime = Time.realtimeSinceStartup;
-			float sessionElapsed = realTime - unPauseTime;
+			float sessionElapsed = Time.realtimeSinceStartup - unPauseTime;
 			trackGameEvent(key("SessionStats", "GameStarts"), gameStarts);
 			trackGameEvent(key("SessionStats", "GameEnds"), gameEnds);
 			trackGameEvent(key("SessionStats", "SessionTime"), sessionElapsed);
