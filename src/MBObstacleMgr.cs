@@ -59,12 +59,12 @@ public class MBObstacleMgr : BaseMonoBehaviour
 			try
 			{
 				List<MBObstacleCtrl> obstacles = attainMapPartObstacles ( mapPart );
-				int numZ                       = obstacles.Count;
-				if( numZ > 0 )
+				int numObstacles               = obstacles.Count;
+				if( numObstacles > 0 )
 				{
 					// Pooled obstacles stay in the pool until a later chunk needs one; the part's
 					// list is dropped afterwards, not cleared.
-					for( int i = 0; i < numZ; i++ )
+					for( int i = 0; i < numObstacles; i++ )
 					{
 						obstacles[i].gameObject.SetActive( false );
 						obstaclePool.Enqueue( obstacles[i] );
@@ -120,9 +120,9 @@ public class MBObstacleMgr : BaseMonoBehaviour
 							int startX       = ((int)UnityEngine.Random.Range( MIN_DIST_TO_TRACK, MAX_DIST_FROM_TRACK ))*randSide;
 							int startY       = 0;
 							obstacleLocation.Add( newZ, Chunk.UnitStateType.zombie );
-							MBZombieCtrl z   = attainZombie( startX, startY, newZ, rotY );
-							z.setWalkDistance( MAX_DIST_FROM_TRACK );
-							attainMapPartZombies( mapPartNum ).Add( z );
+							MBZombieCtrl zombie = attainZombie( startX, startY, newZ, rotY );
+							zombie.setWalkDistance( MAX_DIST_FROM_TRACK );
+							attainMapPartZombies( mapPartNum ).Add( zombie );
 						}
 					}
 				}
@@ -138,10 +138,10 @@ public class MBObstacleMgr : BaseMonoBehaviour
 			try
 			{
 				List<MBZombieCtrl> zombies = attainMapPartZombies( mapPartNum );
-				int numZ                   = zombies.Count;
-				if( numZ > 0 )
+				int numZombies             = zombies.Count;
+				if( numZombies > 0 )
 				{
-					for( int i = 0; i < numZ; i++ )
+					for( int i = 0; i < numZombies; i++ )
 					{
 						zombies[i].gameObject.SetActive( false );
 						zombiePool.Enqueue( zombies[i] );
