@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>One short test for each job of the game.</summary>
+/// <summary>What the game does, each played once through its scene.</summary>
 public class GameTests {
 	static readonly Color WHITE = new Color(1, 1, 1, 1);
 
@@ -96,15 +96,16 @@ public class GameTests {
 		run(1);
 		Assert.True((zombie.transform.position.x - x1) * out1 < 0, "the zombie turned back");
 		// Part 1 is unloaded once the player is in part 2, and its obstacle goes to part 12.
-		run(-player.getZ() / 7 + 3.1f);
+		run(-player.getZ() / player.velocityNorm + 3.1f);
 		Assert.True(obstacle.activeSelf);
 		Assert.Equal(125, obstacle.transform.position.z);
 		// Its part is unloaded and the zombie goes to one of the parts loaded after that.
-		int zombiePart = (int)zombie.transform.position.z / 10, loadedTo = (int)player.getZ() / 10 + 10;
-		moveTo(zombiePart * 10 + 10.5f);
+		int zombiePart = (int)zombie.transform.position.z / MBMapManager.MAP_PART_LENGTH;
+		int loadedTo = (int)player.getZ() / MBMapManager.MAP_PART_LENGTH + 10;
+		moveTo((zombiePart + 1) * MBMapManager.MAP_PART_LENGTH + .5f);
 		run(.6f);
 		Assert.True(zombie.gameObject.activeSelf);
-		Assert.True(zombie.transform.position.z >= loadedTo * 10 + 10, "reused in a new part");
+		Assert.True(zombie.transform.position.z >= (loadedTo + 1) * MBMapManager.MAP_PART_LENGTH, "reused in a new part");
 	}
 
 	[Fact]
