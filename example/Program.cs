@@ -78,11 +78,11 @@ public static class Program {
 		MBObstacleCtrl[] ahead = UnityEngine.Object.FindObjectsOfType(typeof(MBObstacleCtrl)).Cast<MBObstacleCtrl>()
 			.Where(o => o.transform.position.z >= player.getZ()).OrderBy(o => o.transform.position.z).ToArray();
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
-			"t={0:F1}s | {1} | modal: {2} | button: {3} | z={4:F1} y={5:F2} hp={6} lean {11}/{12} | ahead: obstacle {13}, zombie {14} | lights {7:F1} {8:F1} {9:F1} | {10}",
-			Time.time, hud, modal.Length > 0 ? modal : "none", button.texture.name, player.getZ(), player.getY(),
-			player.hitPoints, light.r, light.g, light.b, MBGameGraph.isRunning() ? "running" : "paused",
+			"t={0:F1}s | {1} | modal: {2} | button: {3} | z={4:F1} y={5:F2} hp={6} lean {7}/{8} | ahead: obstacle {9}, zombie {10} | lights {11:F1} {12:F1} {13:F1} | {14}",
+			Time.time, hud, modal.Length > 0 ? modal : "none", button.texture.name, player.getZ(), player.getY(), player.hitPoints,
 			(int)Math.Round(player.mLeanLeftAnchor.transform.eulerAngles.z), (int)Math.Round(player.mLeanRightAnchor.transform.eulerAngles.z),
-			place(ahead.FirstOrDefault(o => !(o is MBZombieCtrl))), place(ahead.OfType<MBZombieCtrl>().FirstOrDefault())));
+			place(ahead.FirstOrDefault(o => !(o is MBZombieCtrl))), place(ahead.OfType<MBZombieCtrl>().FirstOrDefault()),
+			light.r, light.g, light.b, MBGameGraph.isRunning() ? "running" : "paused"));
 	}
 
 	/// <summary>The object's x and z, or none; an x that rounds to zero shows 0.0, not -0.0.</summary>
