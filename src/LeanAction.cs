@@ -55,11 +55,11 @@ public class LeanAction : Action {
 	private void doLean(float t) {
 		float angle = UTL.pointOfBasicCurve(t, leanSpeed, angleApex) * -direction;
 		// Rotate is relative, so only the change since the last frame is applied.
-		float a = angle - lastAngle;
+		float angleChange = angle - lastAngle;
 		if (direction == 1)
-			playerCtrl.mLeanRightAnchor.transform.Rotate(0f, 0f, a);
+			playerCtrl.mLeanRightAnchor.transform.Rotate(0f, 0f, angleChange);
 		else if (direction == -1)
-			playerCtrl.mLeanLeftAnchor.transform.Rotate(0f, 0f, a);
+			playerCtrl.mLeanLeftAnchor.transform.Rotate(0f, 0f, angleChange);
 		lastAngle = angle;
 	}
 
